@@ -40,10 +40,7 @@ public class Button : MonoBehaviour {
 	private float maxLightIntensity;
 	//Bool, determines if button has been activated
 	public bool buttonActive;
-	/// <summary>
-	/// Set in the inspector and not used in this class.
-	/// </summary>
-	public Transform brainssedInfoSignPosition;
+	public Transform brasanexInfoSignPosition;
 	
 	// Use this for initialization
 	void Start () {
