@@ -43,8 +43,8 @@ public class BlackScreen : MonoBehaviour {
 		blackScreenSize = new Rect (0, 0, Screen.width, Screen.height);
 		//Sets the black screen color to white
 		screenColor = Color.white;
-		//Sets the black screen to transparent
-		screenColor.a = 0;
+		//Sets the black screen to opaque, so it fades from black
+		screenColor.a = 1;
 		//Sets the GUI to pre-defined colors
 		GUI.color = screenColor;
         // Texture, screen rect and GUI style are set before this, and the bloom and blackScreen
