@@ -68,8 +68,9 @@ public static class Program {
 	public static string Status() {
 		Transform player = World.player;
 		string panel = InfoBoxGui.infoBoxActive ? "\"" + InfoBoxGui.mainTitle + "\" scroll " + Scene.info.scrollIndex : "closed";
-		MyJoystick[] sticks = (MyJoystick[])UnityEngine.Object.FindObjectsOfType(typeof(MyJoystick));
-		string tutorial = sticks.Length == 0 ? "-" : sticks[0].tutorialEnded ? "ended" : "on";
+		// The left stick's hints are the tutorial's last.
+		mobileControl control = player.GetComponent<mobileControl>();
+		string tutorial = control == null ? "-" : control.moveTouchPad.tutorialEnded ? "ended" : "on";
 		return string.Format("t={0:F1} menu={1} player={2} facing={3:F0} pitch={4:F0} panel={5} athan={6} share={7} tutorial={8} arrows={9} glide={10} figures={11}",
 			Time.time, OnOff(World.menuCamera), player.position, player.eulerAngles.y, Pitch(), panel, OnOff(World.athanPlaying),
 			ShareGui.shareGuiActive ? "open" : "closed", tutorial, OnOff(World.tawafArrows), OnOff(mobileControl.lerpToHitPosition),

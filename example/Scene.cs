@@ -41,6 +41,9 @@ public static class Scene {
 		BuildSound();
 		info = Make("info", null, Vector3.zero).AddComponent<InfoBoxGui>();
 		info.guiStyle = new GUIStyle();
+		// The panel tells its scroll arrows apart by their textures.
+		info.upArrow = new Texture2D(1, 1);
+		info.downArrow = new Texture2D(1, 1);
 		Make("share", null, Vector3.zero).AddComponent<ShareGui>().animationSpeed = 300;
 		Moon moon = Make("moon", null, new Vector3(0, 200, 300)).AddComponent<Moon>();
 		moon.smallMoonScale = 10;
@@ -126,7 +129,7 @@ public static class Scene {
 		control.backwardSpeed = 3;
 		control.sidestepSpeed = 3;
 		control.runningSpeed = 8;
-		control.jumpSpeed = 6;
+		control.jumpSpeed = 16;
 		control.inAirMultiplier = 0.25f;
 		control.rotationSpeed = new Vector2(60, 40);
 		control.tiltPositiveYAxis = 0.6f;

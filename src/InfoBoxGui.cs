@@ -404,15 +404,14 @@ public class InfoBoxGui : MonoBehaviour {
 
 			if(scrollTouchArea.Contains(touchLocation)){
 				if(touch.phase == TouchPhase.Began){
-					// Input.mousePosition is read here, not touch.position.
-					startClickPosition = (int)Input.mousePosition.y;
+					startClickPosition = (int)touchLocation.y;
 					maxScroll = -dynamicTextBoxHeight + textBoxHeight;
 				}
 				if(touch.phase == TouchPhase.Moved){
-					scrollIndex = Mathf.Clamp(actuallScrollPosition + (startClickPosition - (int)Input.mousePosition.y), maxScroll, 0);
+					scrollIndex = Mathf.Clamp(actuallScrollPosition + (startClickPosition - (int)touchLocation.y), maxScroll, 0);
 
 					if(scrollIndex == 0 || scrollIndex == maxScroll){
-						startClickPosition = (int)Input.mousePosition.y;
+						startClickPosition = (int)touchLocation.y;
 						actuallScrollPosition = scrollIndex;
 					}
 				}

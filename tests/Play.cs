@@ -98,4 +98,12 @@ public abstract class Play {
 	protected static void Teleport(float x, float z) {
 		World.player.position = new Vector3(x, 4.1f, z);
 	}
+
+	// Faces the player north, to the kiosks, from a point of the ground floor.
+	protected static void Stand(float x, float z) {
+		Teleport(x, z);
+		World.player.eulerAngles = Vector3.zero;
+		World.player.GetChild(0).localEulerAngles = Vector3.zero;
+		Run(0.3f);
+	}
 }
