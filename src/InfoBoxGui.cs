@@ -174,11 +174,16 @@ public class InfoBoxGui : MonoBehaviour {
 	    GUI.EndGroup();
 		}
 
-		// Runs on the first frame only: it hides the panel again after one draw, and on phones
-		// resets alpha so the next open fades in from 0.
+		// Runs on the first frame only: it hides the panel again after one draw, on phones resets
+		// alpha so the next open fades in from 0, and on the desktop frees the motor and hides the
+		// cursor again, which the draw locked and showed.
 		if(!guiCached){
 			if((Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)){
 				guiColor.a = 0;
+			}
+			if(characterMotor){
+				characterMotor.guiActive = false;
+				Screen.showCursor = false;
 			}
 			infoBoxActive = false;
 			guiCached = true;

@@ -111,10 +111,11 @@ public class World : MonoBehaviour
 
     public void SpawnController() 
     {
-        // Both branches spawn controller 1. Desktop only adds hiding the cursor.
+        // The desktop spawns controller 0 and hides the cursor; other devices spawn the touch
+        // controller 1.
         if (SystemInfo.deviceType == DeviceType.Desktop)
         {
-            InstantiateController(1);
+            InstantiateController(0);
  
             Screen.showCursor = false;
         }
