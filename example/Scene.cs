@@ -265,7 +265,8 @@ public static class Scene {
 		path.rotationSpeed = 1;
 		iTweenPath nodes = follower.AddComponent<iTweenPath>();
 		nodes.pathName = pathName;
-		nodes.nodes = new Vector3[] { new Vector3(-40 + x, 0, -10), new Vector3(-40 + x, 0, 0), new Vector3(-40 + x, 0, 10) };
+		// The middle node is off the middle until the path is evened.
+		nodes.nodes = new Vector3[] { new Vector3(-40 + x, 0, -10), new Vector3(-40 + x, 0, -6), new Vector3(-40 + x, 0, 10) };
 		follower.AddComponent<iTweenConstantSpeed>();
 		return Engine.Prefab(walker);
 	}
@@ -294,10 +295,12 @@ public static class Scene {
 		return spawn;
 	}
 
-	// praying man (looks) > rig (prayer, animator with a clip for each stage, voice) > body parts.
+	// praying man (looks) > rig (prayer, animator with a clip for each stage, voice) > body parts;
+	// a still shadow.
 	static GameObject Prayer(bool follower) {
 		GameObject man = new GameObject("praying_man");
 		GameObject rig = Body(man, follower);
+		Make("shadow", man.transform, Vector3.zero).AddComponent<BlobShadow>().characterHips = rig.transform.GetChild(3);
 		rig.AddComponent<AudioSource>();
 		rig.AddComponent<Praying>();
 		rig.GetComponent<Animator>().clips = new AnimationClip[] {
