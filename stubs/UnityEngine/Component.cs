@@ -25,10 +25,6 @@ namespace UnityEngine {
 			return gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type) {
-			return gameObject.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>() where T : Component {
 			return gameObject.GetComponents<T>();
 		}
@@ -112,10 +108,6 @@ namespace UnityEngine {
 
 		public Coroutine StartCoroutine(string methodName, object value) {
 			return StartCoroutine((IEnumerator)Engine.Call(this, methodName, value));
-		}
-
-		public Coroutine StartCoroutine(string methodName) {
-			return StartCoroutine(methodName, null);
 		}
 	}
 

@@ -292,10 +292,6 @@ namespace UnityEngine {
 		public static void DrawLine(Vector3 start, Vector3 end) {
 		}
 
-		public static void Log(object message) {
-			Console.Error.WriteLine(message);
-		}
-
 		public static void LogException(Exception exception) {
 			Console.Error.WriteLine(exception);
 		}

@@ -12,9 +12,6 @@ namespace UnityEngine {
 		public bool activeSelf = true;
 		public Transform transform;
 
-		public GameObject() : this("New Game Object") {
-		}
-
 		// A GameObject that the host makes is in the scene; Instantiate adds its clones itself.
 		public GameObject(string name) : this(name, true) {
 		}
@@ -39,10 +36,6 @@ namespace UnityEngine {
 
 		public bool activeInHierarchy {
 			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-		}
-
-		public GameObject gameObject {
-			get { return this; }
 		}
 
 		public T AddComponent<T>() where T : Component {

@@ -42,11 +42,6 @@ namespace UnityEngine {
 			return base.GetHashCode();
 		}
 
-		public static Object Instantiate(Object original) {
-			GameObject source = (GameObject)original;
-			return Instantiate(original, source.transform.position, source.transform.rotation);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			GameObject source = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();

@@ -12,19 +12,28 @@ namespace UnityEngine {
 			this.w = w;
 		}
 
-		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+		public static Quaternion identity {
+			get { return new Quaternion(0, 0, 0, 1); }
+		}
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis) {
 			axis = axis.normalized;
-			if (axis == Vector3.zero) return identity;
+			if (axis == Vector3.zero) {
+				return identity;
+			}
 			double h = angle * Mathf.Deg2Rad * 0.5;
 			float s = (float)Math.Sin(h);
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
 		}
 
 		// Unity's order: Z first, then X, then Y.
-		public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+		public static Quaternion Euler(float x, float y, float z) {
+			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+		}
+
+		public static Quaternion Euler(Vector3 e) {
+			return Euler(e.x, e.y, e.z);
+		}
 
 		public Vector3 eulerAngles {
 			get {
@@ -37,33 +46,41 @@ namespace UnityEngine {
 				if (cx > 1e-4) {
 					ey = Math.Atan2(r02, r22);
 					ez = Math.Atan2(r10, r11);
-				} else {
+				}
+				else {
 					// Gimbal lock at pitch ±90: fold the roll into the yaw.
 					ey = Math.Atan2(-r12 * r01, r00);
 					ez = 0;
 				}
 				return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
 			}
-			set {
-				this = Euler(value);
-			}
 		}
 
 		static float Wrap(double rad) {
 			float d = (float)(rad * 180 / Math.PI) % 360f;
-			if (d <= 0) d += 360f;
+			if (d <= 0) {
+				d += 360f;
+			}
 			return d >= 360f ? 0 : d;
 		}
 
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
+		public static Quaternion LookRotation(Vector3 forward) {
+			return LookRotation(forward, Vector3.up);
+		}
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
 			Vector3 f = forward.normalized;
-			if (f == Vector3.zero) return identity;
+			if (f == Vector3.zero) {
+				return identity;
+			}
 			Vector3 r = Vector3.Cross(upwards, f).normalized;
 			// Up parallel to forward: pick another up that still works.
-			if (r == Vector3.zero) r = Vector3.Cross(Vector3.up, f).normalized;
-			if (r == Vector3.zero) r = Vector3.right;
+			if (r == Vector3.zero) {
+				r = Vector3.Cross(Vector3.up, f).normalized;
+			}
+			if (r == Vector3.zero) {
+				r = Vector3.right;
+			}
 			Vector3 u = Vector3.Cross(f, r);
 			// Matrix with columns r, u, f converted to a quaternion.
 			float m00 = r.x, m01 = u.x, m02 = f.x, m10 = r.y, m11 = u.y, m12 = f.y, m20 = r.z, m21 = u.z, m22 = f.z;
@@ -84,7 +101,9 @@ namespace UnityEngine {
 			return new Quaternion((m02 + m20) / s, (m12 + m21) / s, s / 4, (m10 - m01) / s);
 		}
 
-		static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+		static float Dot(Quaternion a, Quaternion b) {
+			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+		}
 
 		static Quaternion Normalized(Quaternion q) {
 			float m = (float)Math.Sqrt(Dot(q, q));
@@ -94,31 +113,23 @@ namespace UnityEngine {
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
 			t = Mathf.Clamp01(t);
 			// Go the shorter way round.
-			if (Dot(a, b) < 0) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+			if (Dot(a, b) < 0) {
+				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+			}
 			return Normalized(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
-			t = Mathf.Clamp01(t);
-			float d = Dot(a, b);
-			if (d < 0) {
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-				d = -d;
-			}
-			// Nearly the same rotation: the arc is too short to divide by its sine.
-			if (d > 0.9995f) return Lerp(a, b, t);
-			double angle = Math.Acos(d), s = Math.Sin(angle);
-			float ka = (float)(Math.Sin((1 - t) * angle) / s), kb = (float)(Math.Sin(t * angle) / s);
-			return Normalized(new Quaternion(a.x * ka + b.x * kb, a.y * ka + b.y * kb, a.z * ka + b.z * kb, a.w * ka + b.w * kb));
+		public static Quaternion Inverse(Quaternion q) {
+			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
 
-		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
-
-		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
-			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-			a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
-			a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
-			a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		public static Quaternion operator *(Quaternion a, Quaternion b) {
+			return new Quaternion(
+				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+				a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
+				a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
+				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
 
 		// v' = v + w*t + q x t, with t = 2 (q x v).
 		public static Vector3 operator *(Quaternion q, Vector3 v) {
@@ -127,10 +138,12 @@ namespace UnityEngine {
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
 
-		public static bool operator ==(Quaternion a, Quaternion b) => Math.Abs(Dot(a, b)) > 0.999999f;
-		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
+		public override bool Equals(object o) {
+			return o is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
+		}
 
-		public override bool Equals(object o) => o is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-		public override int GetHashCode() => HashCode.Combine(x, y, z, w);
+		public override int GetHashCode() {
+			return HashCode.Combine(x, y, z, w);
+		}
 	}
 }

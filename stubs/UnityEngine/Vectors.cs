@@ -11,17 +11,33 @@ namespace UnityEngine {
 			this.y = y;
 		}
 
-		public static Vector2 zero => new Vector2(0, 0);
-		public float magnitude => (float)Math.Sqrt(x * x + y * y);
+		public static Vector2 zero {
+			get { return new Vector2(0, 0); }
+		}
 
-		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+		public float magnitude {
+			get { return (float)Math.Sqrt(x * x + y * y); }
+		}
+
+		public static Vector2 operator +(Vector2 a, Vector2 b) {
+			return new Vector2(a.x + b.x, a.y + b.y);
+		}
+
+		public static Vector2 operator -(Vector2 a, Vector2 b) {
+			return new Vector2(a.x - b.x, a.y - b.y);
+		}
+
+		public static Vector2 operator *(Vector2 a, float d) {
+			return new Vector2(a.x * d, a.y * d);
+		}
+
+		public static implicit operator Vector3(Vector2 v) {
+			return new Vector3(v.x, v.y, 0);
+		}
+
+		public static implicit operator Vector2(Vector3 v) {
+			return new Vector2(v.x, v.y);
+		}
 
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) {
 			t = Mathf.Clamp01(t);
@@ -33,11 +49,22 @@ namespace UnityEngine {
 			float dx = a.x - b.x, dy = a.y - b.y;
 			return dx * dx + dy * dy < 1e-10f;
 		}
-		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 
-		public override bool Equals(object o) => o is Vector2 v && x.Equals(v.x) && y.Equals(v.y);
-		public override int GetHashCode() => HashCode.Combine(x, y);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+		public static bool operator !=(Vector2 a, Vector2 b) {
+			return !(a == b);
+		}
+
+		public override bool Equals(object o) {
+			return o is Vector2 v && x.Equals(v.x) && y.Equals(v.y);
+		}
+
+		public override int GetHashCode() {
+			return HashCode.Combine(x, y);
+		}
+
+		public override string ToString() {
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+		}
 	}
 
 	public struct Vector3 {
@@ -48,23 +75,58 @@ namespace UnityEngine {
 			this.y = y;
 			this.z = z;
 		}
-		public Vector3(float x, float y) : this(x, y, 0) {}
 
-		public static Vector3 zero => new Vector3(0, 0, 0);
-		public static Vector3 one => new Vector3(1, 1, 1);
-		public static Vector3 up => new Vector3(0, 1, 0);
-		public static Vector3 forward => new Vector3(0, 0, 1);
-		public static Vector3 right => new Vector3(1, 0, 0);
+		public static Vector3 zero {
+			get { return new Vector3(0, 0, 0); }
+		}
 
-		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
-		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+		public static Vector3 one {
+			get { return new Vector3(1, 1, 1); }
+		}
 
-		public float sqrMagnitude => x * x + y * y + z * z;
-		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+		public static Vector3 up {
+			get { return new Vector3(0, 1, 0); }
+		}
+
+		public static Vector3 forward {
+			get { return new Vector3(0, 0, 1); }
+		}
+
+		public static Vector3 right {
+			get { return new Vector3(1, 0, 0); }
+		}
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) {
+			return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		}
+
+		public static Vector3 operator -(Vector3 a, Vector3 b) {
+			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		}
+
+		public static Vector3 operator -(Vector3 a) {
+			return new Vector3(-a.x, -a.y, -a.z);
+		}
+
+		public static Vector3 operator *(Vector3 a, float d) {
+			return new Vector3(a.x * d, a.y * d, a.z * d);
+		}
+
+		public static Vector3 operator *(float d, Vector3 a) {
+			return new Vector3(a.x * d, a.y * d, a.z * d);
+		}
+
+		public static Vector3 operator /(Vector3 a, float d) {
+			return new Vector3(a.x / d, a.y / d, a.z / d);
+		}
+
+		public float sqrMagnitude {
+			get { return x * x + y * y + z * z; }
+		}
+
+		public float magnitude {
+			get { return (float)Math.Sqrt(x * x + y * y + z * z); }
+		}
 
 		public Vector3 normalized {
 			get {
@@ -77,10 +139,21 @@ namespace UnityEngine {
 			this = normalized;
 		}
 
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		public static float Distance(Vector3 a, Vector3 b) {
+			return (a - b).magnitude;
+		}
+
+		public static float Dot(Vector3 a, Vector3 b) {
+			return a.x * b.x + a.y * b.y + a.z * b.z;
+		}
+
+		public static Vector3 Cross(Vector3 a, Vector3 b) {
+			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		}
+
+		public static Vector3 Scale(Vector3 a, Vector3 b) {
+			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		}
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) {
 			t = Mathf.Clamp01(t);
@@ -90,22 +163,39 @@ namespace UnityEngine {
 		public static Vector3 Slerp(Vector3 a, Vector3 b, float t) {
 			t = Mathf.Clamp01(t);
 			float la = a.magnitude, lb = b.magnitude;
-			if (la < 1e-5f || lb < 1e-5f) return Lerp(a, b, t);
+			if (la < 1e-5f || lb < 1e-5f) {
+				return Lerp(a, b, t);
+			}
 			Vector3 da = a / la, db = b / lb;
 			double angle = Math.Acos(Mathf.Clamp(Dot(da, db), -1f, 1f));
 			double s = Math.Sin(angle);
 			// Parallel or opposite directions have no unique arc.
-			if (s < 1e-5) return Lerp(a, b, t);
+			if (s < 1e-5) {
+				return Lerp(a, b, t);
+			}
 			Vector3 dir = da * (float)(Math.Sin((1 - t) * angle) / s) + db * (float)(Math.Sin(t * angle) / s);
 			return dir * (la + (lb - la) * t);
 		}
 
 		// Equal within Unity's 1e-5 tolerance, compared as squared distance.
-		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
-		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+		public static bool operator ==(Vector3 a, Vector3 b) {
+			return (a - b).sqrMagnitude < 1e-10f;
+		}
 
-		public override bool Equals(object o) => o is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
-		public override int GetHashCode() => HashCode.Combine(x, y, z);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+		public static bool operator !=(Vector3 a, Vector3 b) {
+			return !(a == b);
+		}
+
+		public override bool Equals(object o) {
+			return o is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
+		}
+
+		public override int GetHashCode() {
+			return HashCode.Combine(x, y, z);
+		}
+
+		public override string ToString() {
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+		}
 	}
 }
