@@ -11,6 +11,13 @@ public class TOD : MonoBehaviour {
 	//MobileBloom, the image effect of the camera in use
 	public MobileBloom bloom;
 
+	void Start () {
+		// BlackScreen hands over the menu camera's bloom in its Awake, before this.
+		if (bloom) {
+			ChangeLightBloom();
+		}
+	}
+
 	/*Void ChangeLightBloom
 	 * 
 	 * Turns the bloom on before day breaks and off after

@@ -40,6 +40,8 @@ public class StartTests : Play {
 		// The menu camera orbits the Kaaba with the player under it.
 		Assert.Equal(40, new Vector2(menu.transform.position.x, menu.transform.position.z).magnitude, 1);
 		Assert.Equal(menu.transform.position.x, World.player.position.x, 3);
+		// Hour 5.5 is before day breaks, so the menu camera blooms.
+		Assert.True(menu.GetComponent<MobileBloom>().enabled);
 		Tap(512, 110);
 		RunUntil(() => !World.menuCamera, 15);
 		Run(0.1f);
@@ -51,6 +53,12 @@ public class StartTests : Play {
 		Assert.True(bloom.enabled);
 		Vector3 toKaaba = new Vector3(0, 8, 0) - World.playerCamera.position;
 		Assert.Equal(Quaternion.LookRotation(toKaaba).eulerAngles.y, World.player.eulerAngles.y, 1);
+		// By day the menu camera's bloom is off through the orbit.
+		Build();
+		Scene.tod.Tod = 8;
+		Run(2);
+		menu = (MenuCamera)Object.FindObjectsOfType(typeof(MenuCamera))[0];
+		Assert.False(menu.GetComponent<MobileBloom>().enabled);
 	}
 
 	[Fact]
