@@ -410,7 +410,8 @@ public class InfoBoxGui : MonoBehaviour {
 			if(scrollTouchArea.Contains(touchLocation)){
 				if(touch.phase == TouchPhase.Began){
 					startClickPosition = (int)touchLocation.y;
-					maxScroll = -dynamicTextBoxHeight + textBoxHeight;
+					// A text that fits its box stays at 0.
+					maxScroll = Mathf.Min(-dynamicTextBoxHeight + textBoxHeight, 0);
 				}
 				if(touch.phase == TouchPhase.Moved){
 					scrollIndex = Mathf.Clamp(actuallScrollPosition + (startClickPosition - (int)touchLocation.y), maxScroll, 0);
@@ -465,9 +466,9 @@ public class InfoBoxGui : MonoBehaviour {
     playerRotation.y = activeCamera.eulerAngles.y;
 
     if (characterMotor){//desktop
-      // MouseLook keeps its own pitch, so it is synced to the camera's current x angle, or the
-      // view would snap back once mouse-look resumes.
-      activeCamera.GetComponent<MouseLook>().rotationY = 360 - cameraPosition.x;
+      // MouseLook keeps its own pitch, so it is synced to the camera's current x angle, up above
+      // the horizon and down below it, or the view would snap back once mouse-look resumes.
+      activeCamera.GetComponent<MouseLook>().rotationY = cameraPosition.x > 180 ? 360 - cameraPosition.x : -cameraPosition.x;
     }
 
     // The player takes only the camera's yaw; the camera angles are restored afterwards because

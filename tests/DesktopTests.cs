@@ -95,5 +95,19 @@ public class DesktopTests : Play {
 		Input.SetKey(KeyCode.S, true);
 		Run(0.5f);
 		Assert.True(World.player.position.z < -37);
+		Input.SetKey(KeyCode.S, false);
+		// The Tawaf sign's look-at stands on the ground, so the camera looks down at it and keeps
+		// that pitch after the exit.
+		Stand(20, -36);
+		Input.SetKey(KeyCode.LeftAlt, true);
+		Engine.Frame();
+		Click(Scene.tawafButton.transform);
+		Input.SetKey(KeyCode.LeftAlt, false);
+		Run(1.5f);
+		float pitch = World.playerCamera.eulerAngles.x;
+		Assert.InRange(pitch, 1, 90);
+		Tap(917, 627);
+		Run(0.6f);
+		Assert.Equal(pitch, World.playerCamera.eulerAngles.x, 1);
 	}
 }

@@ -74,6 +74,14 @@ public class TouchTests : Play {
 		Assert.Equal(0, Scene.info.scrollIndex);
 		Drag(1, leftStick, leftStick + new Vector2(0, 64), 0.5f);
 		Assert.True(World.player.position.z > -35);
+		// The short Tawaf text fits its box, so a drag leaves it where it is.
+		Stand(20, -36);
+		sign = OnScreen(Scene.tawafButton.transform.position);
+		Tap(sign.x, sign.y);
+		Run(1.5f);
+		Assert.Equal("Tawaf", InfoBoxGui.mainTitle);
+		Drag(0, new Vector2(600, 250), new Vector2(600, 350), 0.2f);
+		Assert.Equal(0, Scene.info.scrollIndex);
 	}
 
 	[Fact]
