@@ -4,13 +4,14 @@ using UnityEngine;
 
 /// <summary>
 /// The start: builds the scene and runs it, one command a line from standard input, printing the
-/// status after each wait. `--desktop` runs it as the desktop player.
+/// status after each wait. `--desktop` runs it as the desktop player, `--tilt` as the phone player
+/// with no right stick.
 /// </summary>
 public static class Program {
 
 	public static void Main(string[] args) {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-		Scene.Build(Array.IndexOf(args, "--desktop") >= 0);
+		Scene.Build(Array.IndexOf(args, "--desktop") >= 0, Array.IndexOf(args, "--tilt") >= 0);
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);

@@ -21,9 +21,9 @@ public static class Scene {
 
 	/// <summary>
 	/// An empty engine with the phone or the desktop player, then the scene on it; its scripts wake
-	/// on the first frame.
+	/// on the first frame. With tilt the phone player has no right stick and turns by tilting.
 	/// </summary>
-	public static void Build(bool desktop) {
+	public static void Build(bool desktop, bool tilt = false) {
 		Engine.Reset();
 		Random.InitState(1);
 		if (desktop) {
@@ -36,7 +36,7 @@ public static class Scene {
 		tod.tag = "tod";
 		tod.Tod = 5.5f;
 
-		BuildWorld();
+		BuildWorld(tilt);
 		BuildIntro();
 		BuildSound();
 		info = Make("info", null, Vector3.zero).AddComponent<InfoBoxGui>();
@@ -64,12 +64,12 @@ public static class Scene {
 		prayers = BuildPrayers();
 	}
 
-	static void BuildWorld() {
+	static void BuildWorld(bool tilt) {
 		GameObject worldObject = Make("world", null, Vector3.zero);
 		worldObject.tag = "world";
 		worldObject.AddComponent<AudioSource>().clip = AudioClip.Create("athan", 30 * 8000, 1, 8000, false, false);
 		world = worldObject.AddComponent<World>();
-		world.controllerTypes = new GameObject[] { DesktopController(), TouchController() };
+		world.controllerTypes = new GameObject[] { DesktopController(), TouchController(tilt) };
 		world.startPoint = Make("start", null, new Vector3(0, 0, -40)).transform;
 		world.startPointPlatformLevel = 1;
 		world.lookAtObjects = new Transform[13];
@@ -119,7 +119,7 @@ public static class Scene {
 		inside.AddComponent<BoxCollider>().size = new Vector3(400, 40, 20);
 	}
 
-	static GameObject TouchController() {
+	static GameObject TouchController(bool tilt) {
 		GameObject root = new GameObject("touch");
 		GameObject rig = Make("rig", root.transform, Vector3.zero);
 		GameObject player = Player(rig.transform);
@@ -148,11 +148,12 @@ public static class Scene {
 		// The left stick draws its hints last, so that its tap hint is what GUI.color holds.
 		iPadGui iPad = Make("ipad", root.transform, Vector3.zero).AddComponent<iPadGui>();
 		iPad.iPadTexture = new Texture2D(1, 1);
-		MyJoystick right = Stick("right", root.transform, new Vector3(0.8f, 0.1f, 0), iPad, marker);
+		if (!tilt) {
+			control.rotateTouchPad = Stick("right", root.transform, new Vector3(0.8f, 0.1f, 0), iPad, marker);
+		}
 		MyJoystick left = Stick("left", root.transform, new Vector3(0.1f, 0.1f, 0), iPad, marker);
 		iPad.myJoystick = left;
 		control.moveTouchPad = left;
-		control.rotateTouchPad = right;
 		Engine.Prefab(marker);
 		return Engine.Prefab(root);
 	}

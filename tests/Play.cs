@@ -15,7 +15,7 @@ public abstract class Play {
 	static Dictionary<FieldInfo, object> statics;
 
 	// The scripts' statics as a fresh start has them, as Unity's reload gives them back.
-	protected static void Build(bool desktop = false) {
+	protected static void Build(bool desktop = false, bool tilt = false) {
 		if (statics == null) {
 			statics = new Dictionary<FieldInfo, object>();
 			foreach (Type type in typeof(World).Assembly.GetTypes()) {
@@ -29,7 +29,7 @@ public abstract class Play {
 		foreach (KeyValuePair<FieldInfo, object> entry in statics) {
 			entry.Key.SetValue(null, entry.Value);
 		}
-		Scene.Build(desktop);
+		Scene.Build(desktop, tilt);
 	}
 
 	protected static void Run(float seconds) {

@@ -141,8 +141,7 @@ public class TouchTests : Play {
 
 	[Fact]
 	public void TiltTurnsAndPitchesWithNoRightStick() {
-		Build();
-		Scene.world.controllerTypes[1].GetComponentInChildren<mobileControl>().rotateTouchPad = null;
+		Build(false, true);
 		Enter();
 		Stand(0, -20);
 		// Tilted past the thresholds: -(0.5 - 0.1) / 0.9 of 60 degrees a second to the left and
