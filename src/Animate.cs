@@ -25,8 +25,8 @@ public class Animate : MonoBehaviour {
 	private Animator myAnimator;
 
 	/// <summary>
-	/// References are cached in Awake so other scripts calling State or SetBlendVariables in their
-	/// own Start find the Animator already set.
+	/// References are cached and variables initialized in Awake so other scripts calling State or
+	/// SetBlendVariables in their own Start find the Animator already set and keep their blend.
 	/// </summary>
 	void Awake () {
 		// AIToWalk resumes the iTween on this transform's grandparent, so the Animator must sit
@@ -34,11 +34,6 @@ public class Animate : MonoBehaviour {
 		thisTransform = transform;
 		//GetComponent 
 		myAnimator = GetComponent <Animator>();
-	}
-	
-	// Use this for initialization
-	//Void start
-	void Start () {
 		// Initializes variables
 		InitializeVariables();
 	}

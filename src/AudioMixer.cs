@@ -252,7 +252,7 @@ public class AudioMixer : MonoBehaviour {
 			//Floats, Distance from ray hit source to player
 			float rayHitDistance = Vector3.Distance (raySource, playerPosition);
 			//Subtraction - To where point 0
-			float subtractor = Mathf.Clamp (rayHitDistance - ambientAudioSources[1].minDistance, 0, 20);
+			float subtractor = Mathf.Clamp (rayHitDistance - ambientAudioSources[1].minDistance, 0, exteriorfadeDistance);
 			//If we are close to the inside trigger and the ambient main track is not heared, set to minimum inside level
 			if (subtractor == 0 && ambientAudioSources[2].volume != 0) {
 				// Right at the trigger boundary, inside ambience stays at its minimum share of the

@@ -347,11 +347,12 @@ public class InfoBoxGui : MonoBehaviour {
 
     DesfineTexture(arrowType, arrowTypeGray, maxScroll);
 
-    // RepeatButton fires every frame while held, so each step moves by scrollSpeed pixels.
+    // RepeatButton fires every frame while held, so each step moves by scrollSpeed pixels, the
+    // last one only as far as the limit.
     if (GUI.RepeatButton(position, string.Empty, guiStyle)){
       if (arrowType == upArrow){
         if(scrollIndex < 0){
-          scrollIndex += scrollSpeed;
+          scrollIndex = Mathf.Min(scrollIndex + scrollSpeed, 0);
         }
         else{
           scrollIndex = 0;
@@ -360,7 +361,7 @@ public class InfoBoxGui : MonoBehaviour {
       else{
         if(maxScroll < 0){
           if(scrollIndex > maxScroll){
-            scrollIndex -= scrollSpeed;
+            scrollIndex = Mathf.Max(scrollIndex - scrollSpeed, maxScroll);
           }
           else{
             scrollIndex = maxScroll;

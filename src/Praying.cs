@@ -228,7 +228,7 @@ public class Praying : MonoBehaviour
             StartCoroutine(ChangeAnimationTo("PrayingToSitting", arms_crossed_active_time));
         }
 
-        StartCoroutine(PlayAudio(gebetAudio, AudioMixer.staticWhisperVolume, gebetPause));
+        StartCoroutine(PlayAudio(gebetAudio, characterConfig.follower ? AudioMixer.staticWhisperVolume / 2 : AudioMixer.staticWhisperVolume, gebetPause));
         StartCoroutine(PlayLipSyncAnimation("whispern", gebetAudio, gebetPause));
     }
 
@@ -356,7 +356,7 @@ public class Praying : MonoBehaviour
     private void PlayWhisperAudio(int whisperIndex)
     {
         AudioClip whisperAudio = AudioMixer.whisperVerse[whisperIndex];
-        StartCoroutine(PlayAudio(whisperAudio, AudioMixer.staticWhisperVolume, 0));
+        StartCoroutine(PlayAudio(whisperAudio, characterConfig.follower ? AudioMixer.staticWhisperVolume / 2 : AudioMixer.staticWhisperVolume, 0));
         StartCoroutine(PlayLipSyncAnimation("whispern", whisperAudio, 0));
     }
 

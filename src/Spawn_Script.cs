@@ -82,6 +82,8 @@ public class Spawn_Script : MonoBehaviour {
 	
 	public void SpawnGameObjects()
 	{
+		// A second entry before an exit takes the crowd that is there away first.
+		DestroyGameObjects();
 		// Rebuilt on every spawn because DestroyGameObjects sets the array to null.
 		spawnedGameObjects = new GameObject[spawnedGameObjectsLength + PrayingManLength()];
 		for (int i = 0; i < spawnedGameObjectsLength; i++)
@@ -111,6 +113,11 @@ public class Spawn_Script : MonoBehaviour {
 	
 	public void DestroyGameObjects()
 	{
+		// Already taken away, by an earlier exit.
+		if (spawnedGameObjects == null)
+		{
+			return;
+		}
 		foreach (GameObject item in spawnedGameObjects)
 		{
 			if (item)

@@ -267,7 +267,8 @@ public class mobileControl : MonoBehaviour
 				}
 			} 
 			if (Mathf.Abs (tilt.y) >= tiltXAxisMinimum) {
-				rotationVector.x = -(tilt.y - tiltXAxisMinimum) / (1 - tiltXAxisMinimum);
+				// The threshold comes off the reading's size, so both ways turn alike from 0.
+				rotationVector.x = -(tilt.y - Mathf.Sign(tilt.y) * tiltXAxisMinimum) / (1 - tiltXAxisMinimum);
 			}
 		}
 		

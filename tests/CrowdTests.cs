@@ -42,6 +42,21 @@ public class CrowdTests : Play {
 		Teleport(40, 10);
 		Engine.Frame();
 		Assert.All(Scene.prayers.spawnedGameObjects, figure => Assert.True(figure));
+		// A second box of the walkers' group, entered while in the first: one crowd, gone on leaving
+		// the first, and leaving the second finds nothing to take.
+		BoxCollider second = Scene.walkers.gameObject.AddComponent<BoxCollider>();
+		second.isTrigger = true;
+		second.center = new Vector3(0, 0, 20);
+		second.size = new Vector3(30, 10, 30);
+		Teleport(-40, 0);
+		Engine.Frame();
+		Teleport(-40, 10);
+		Engine.Frame();
+		Teleport(-40, 30);
+		Engine.Frame();
+		Assert.Empty(Object.FindObjectsOfType(typeof(FollowPath)));
+		Teleport(-40, 50);
+		Engine.Frame();
 		Teleport(-40, 0);
 		Engine.Frame();
 		walker = Scene.walkers.spawnedGameObjects[0];
@@ -92,7 +107,10 @@ public class CrowdTests : Play {
 		Transform follower = Scene.walkers.spawnedGameObjects[0].transform.GetChild(1);
 		Transform model = follower.GetChild(0);
 		Animator animator = model.GetChild(0).GetComponent<Animator>();
+		// A blend asked for before the figure's first frame, as by another script's Start, is kept.
+		model.GetChild(0).GetComponent<Animate>().SetBlendVariables("idle", 0.5f, 5);
 		Run(1);
+		Assert.Equal(0.5f, animator.GetFloat("idle"), 3);
 		// The evened middle node is halfway, and all are at platform 1.
 		Assert.Equal(0, Vector3.Distance(new Vector3(-45, 2.6f, 0), follower.GetComponent<iTweenPath>().nodes[1]), 3);
 		Vector3 start = follower.position;

@@ -151,6 +151,10 @@ public class TouchTests : Play {
 		Assert.Equal(360 - 26.7f, World.player.eulerAngles.y, 0);
 		Transform pivot = World.player.GetChild(0);
 		Assert.Equal(340, pivot.eulerAngles.x, 0);
+		// Tilted as far the other way, it turns as fast to the right: past north to 26.7 in 2 s.
+		Input.acceleration = new Vector3(0, -0.5f, -1);
+		Run(2);
+		Assert.Equal(26.7f, World.player.eulerAngles.y, 0);
 		// Lying flat turns nothing.
 		Input.acceleration = new Vector3(0, 0, -1);
 		Run(1);

@@ -42,6 +42,10 @@ namespace UnityEngine {
 		public static int Min(int a, int b) {
 			return a < b ? a : b;
 		}
+
+		public static int Max(int a, int b) {
+			return a > b ? a : b;
+		}
 	}
 
 	public static class Random {
