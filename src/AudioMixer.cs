@@ -176,11 +176,11 @@ public class AudioMixer : MonoBehaviour {
  	 */
 	private void DefineVolume (string objectTag, int audioSourceIndex, float volume) {
 		//Finds all gameobjects with a given tag
-		GameObject[] objectFind = GameObject.FindGameObjectsWithTag(objectTag);
+		GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag(objectTag);
 		//Loops all game objects with tag
-		foreach (GameObject object1 in objectFind) {
+		foreach (GameObject taggedObject in taggedObjects) {
 			//Defines the audio source to change the volume to the assigned volume
-			object1.GetComponents<AudioSource>()[audioSourceIndex].volume = volume;
+			taggedObject.GetComponents<AudioSource>()[audioSourceIndex].volume = volume;
 		}
 	}
 	
@@ -190,13 +190,13 @@ public class AudioMixer : MonoBehaviour {
 	 * 
 	 */
 	private void ChangeDayNightVolumes () {
-		//fadePollator = Clamps time of day between night and day
-		float fadePollator = (Mathf.Clamp(World.tod, night, day) - night) / (day - night);
+		//dayFade = Clamps time of day between night and day
+		float dayFade = (Mathf.Clamp(World.tod, night, day) - night) / (day - night);
 		//Normal
-		ambientVolumes[0] = dayAmbientVolume * fadePollator;
-		// Worked example with night 4.5 and day 6: tod 5.25 gives fadePollator 0.5, so day and
+		ambientVolumes[0] = dayAmbientVolume * dayFade;
+		// Worked example with night 4.5 and day 6: tod 5.25 gives dayFade 0.5, so day and
 		// night each play at half their set volume.
-		ambientVolumes[1] = nightAmbientVolume * (1 - fadePollator);
+		ambientVolumes[1] = nightAmbientVolume * (1 - dayFade);
 		//Bool, true
 		duskOrDawn = true;
 	}
@@ -336,16 +336,16 @@ public class AudioMixer : MonoBehaviour {
 		//Float variable, Sound fall off from source (defined audio boundary)
 		float triggerRadius = 22;
 		//New ray - Ambient Object and Forwarding Player Position
-		Ray insideMuseumLocatior = new Ray (ambientPosition, distanceMarker);
+		Ray insideBoundaryRay = new Ray (ambientPosition, distanceMarker);
 		//Recast Hit, distance observation 
-		RaycastHit insideMuseumHit;
+		RaycastHit insideBoundaryHit;
 		//If the ray intersects something on layer 12
-		if (Physics.Raycast (insideMuseumLocatior, out insideMuseumHit, 150, 4096)) {
+		if (Physics.Raycast (insideBoundaryRay, out insideBoundaryHit, 150, 4096)) {
 			// Mask 4096 means layer 12 only, and the ray runs out to 150 units from the ambient
 			// object at the player's height.
 			if (World.player.position.y < topFloorAudioStart) {
 				//Distance marker and natural distance extender
-				ChangeAmbientRolloffDistance (insideMuseumHit.distance, insideMuseumHit.distance + triggerRadius);
+				ChangeAmbientRolloffDistance (insideBoundaryHit.distance, insideBoundaryHit.distance + triggerRadius);
 			}
 		}
 		//If player is at first floor
@@ -363,7 +363,7 @@ public class AudioMixer : MonoBehaviour {
 		}
 		else {
 			//Defines the upper floor audio
-			TopFloorAudio(insideMuseumHit.distance);
+			TopFloorAudio(insideBoundaryHit.distance);
 		}
 	}
 }

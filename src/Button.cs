@@ -98,15 +98,15 @@ public class Button : MonoBehaviour {
 	 */
 	private float FadeArrows (int direction) {
 		//Material object value
-		Material shader = World.tawafArrows.GetComponent <Renderer>().material;
+		Material material = World.tawafArrows.GetComponent <Renderer>().material;
 		//Color object value based on given material
-		Color shaderColor = shader.color;
+		Color arrowColor = material.color;
 		// Arrow alpha is kept between 0 and 0.8, so the arrows never become fully opaque.
-		shaderColor.a = Mathf.Clamp (shaderColor.a + Time.deltaTime * transparencySpeed * direction, 0, 0.8f);
+		arrowColor.a = Mathf.Clamp (arrowColor.a + Time.deltaTime * transparencySpeed * direction, 0, 0.8f);
 		//Writes to actual color
-		shader.color = shaderColor;
+		material.color = arrowColor;
 		// DestroyTawafArrows uses the returned 0 to know the arrows have fully faded out.
-		return shaderColor.a;
+		return arrowColor.a;
 	}
 	
 	/*Void InstantiateTawafArrows

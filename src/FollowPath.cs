@@ -237,13 +237,13 @@ public class FollowPath : MonoBehaviour {
 		//Loops in an arraylength 
 		for (int iNode = 0; iNode < path.Length; iNode++) {
 			//Gets array entry as Vector3
-			Vector3 positionY = path[iNode];
+			Vector3 node = path[iNode];
 			//modified, sets the y position of the current node to the y position of the platform with a feet height correction
-			positionY.y = World.platformHeights[platformLevel] + feetHeightCorrection;
+			node.y = World.platformHeights[platformLevel] + feetHeightCorrection;
 			//Writes the modified node back to the iTweenPath component
-			GetComponent <iTweenPath>().nodes[iNode] = positionY;
+			GetComponent <iTweenPath>().nodes[iNode] = node;
 			//Comited - defines the given hight
-			path[iNode] = positionY;
+			path[iNode] = node;
 		}
 	}
 	
@@ -270,11 +270,11 @@ public class FollowPath : MonoBehaviour {
 		//Bool ot determine our humans
 		bool humanInfront = false;
 		//Int for limiteing raycasts
-		int iRay = 5;
+		int rayCount = 5;
 		//Array of rays
-		Ray[] bodyInfornt = new Ray[iRay];
+		Ray[] bodyInFront = new Ray[rayCount];
 		//Vector3 directions for the raycasts
-		Vector3[] rayOffSet = new Vector3[iRay];
+		Vector3[] rayOffSet = new Vector3[rayCount];
 		//Collider offset value, Character collider width
 		float colliderWidth = 0.3f;
 		//Vector3 object - Body mass in forward position
@@ -288,14 +288,14 @@ public class FollowPath : MonoBehaviour {
 		//Vector 3 object - half width left
 		rayOffSet[4] = new Vector3 (-colliderWidth / 2, 0, 1);
 		//for each offset make a new ray
-		for (int iRay2 = 0; iRay2 < bodyInfornt.Length; iRay2++) {
+		for (int iRay = 0; iRay < bodyInFront.Length; iRay++) {
 			//Ray from the rigging position in the model's direction of the offset
-			bodyInfornt[iRay2] = new Ray (modelRigg.position, model.TransformDirection(rayOffSet[iRay2]));
+			bodyInFront[iRay] = new Ray (modelRigg.position, model.TransformDirection(rayOffSet[iRay]));
 			//Casts the ray on layer 8 and checks for a player
 			RaycastHit theMarker;
 			// Mask 256 means layer 8 only, and only colliders tagged "Player" count; the first hit
 			// ends the search.
-			if (Physics.Raycast (bodyInfornt[iRay2], out theMarker, distance, 256) && theMarker.collider.tag == "Player") {
+			if (Physics.Raycast (bodyInFront[iRay], out theMarker, distance, 256) && theMarker.collider.tag == "Player") {
 				//Someone is in front
 				humanInfront = true;
 				// Ray directions are in the model's space, with the side rays spread 0.3 and 0.15
@@ -316,23 +316,23 @@ public class FollowPath : MonoBehaviour {
 		//If someone is walking in front
 		if (someoneInFront) {
 			//Wait time until the next switch
-			int idle = 0;
+			int waitTime = 0;
 			//If the idle value is low, blend to the first idle
 			if (animate.GetFloat ("idle") < 0.9f) {
 				//Change the value between the idles, one sec delay
 				animate.SetBlendVariables ("idle", 1, 1);
 				//Wait time
-				idle = 4;
+				waitTime = 4;
 			}
 			//Otherwise the other idle
 			else {
 				//Blend to the other idle
 				animate.SetBlendVariables ("idle", 0.5f, 1);
 				//Wait time
-				idle = Random.Range (6, 9);
+				waitTime = Random.Range (6, 9);
 			}
 			//Starts a loop
-			StartCoroutine (WaitForAction ("SwitchConversationIdles", idle));
+			StartCoroutine (WaitForAction ("SwitchConversationIdles", waitTime));
 		}
 		//When someone is not in front
 		else {
@@ -442,15 +442,15 @@ public class FollowPath : MonoBehaviour {
 		//Hit information
 		RaycastHit hitMarker;
 		//Current model position
-		Vector3 yCoordinates = model.position;
+		Vector3 modelPosition = model.position;
 		//Casts downward for a distance of 1 - Layer mask 512 = hit only platform
 		if (Physics.Raycast (model.position, -Vector3.up, out hitMarker, 1, 512)) {
 			//Draw this down to distance of 1
 			Debug.DrawLine (model.position, hitMarker.point);
 			//Sets the y node to the tilted path platform.
-			yCoordinates.y = hitMarker.point.y + feetHeightCorrection;
+			modelPosition.y = hitMarker.point.y + feetHeightCorrection;
 		}
 		//Applies the position
-		model.position = yCoordinates;
+		model.position = modelPosition;
 	}
 }

@@ -288,9 +288,9 @@ public class InfoBoxGui : MonoBehaviour {
     guiPosition = Vector3.Slerp(infoBoxSpawnPosition, infoBoxEndPosition, lerpIndex);
     // Size grows from zero to full size together with position, so the panel appears to grow out
     // of the sign.
-    Vector3 actualPos = Vector3.Slerp(Vector3.zero, infoBoxEndSize, lerpIndex);
-    guiWidth = (int)actualPos.x;
-    guiHeight = (int)actualPos.y;
+    Vector3 actualSize = Vector3.Slerp(Vector3.zero, infoBoxEndSize, lerpIndex);
+    guiWidth = (int)actualSize.x;
+    guiHeight = (int)actualSize.y;
     SizesConfiguration();
   }
 
@@ -461,7 +461,7 @@ public class InfoBoxGui : MonoBehaviour {
   //corrige a posicao do player na presença da musafaCamera
   void CorrectPlayerRotation(){
     Transform activeCamera = Camera.main.transform;
-    Vector3 cameraPosition = activeCamera.transform.eulerAngles;
+    Vector3 cameraAngles = activeCamera.transform.eulerAngles;
     Vector3 playerRotation = Vector3.zero;
 
     playerRotation.y = activeCamera.eulerAngles.y;
@@ -469,13 +469,13 @@ public class InfoBoxGui : MonoBehaviour {
     if (characterMotor){//desktop
       // MouseLook keeps its own pitch, so it is synced to the camera's current x angle, up above
       // the horizon and down below it, or the view would snap back once mouse-look resumes.
-      activeCamera.GetComponent<MouseLook>().rotationY = cameraPosition.x > 180 ? 360 - cameraPosition.x : -cameraPosition.x;
+      activeCamera.GetComponent<MouseLook>().rotationY = cameraAngles.x > 180 ? 360 - cameraAngles.x : -cameraAngles.x;
     }
 
     // The player takes only the camera's yaw; the camera angles are restored afterwards because
     // rotating the player moves a child camera.
     player.eulerAngles = playerRotation;
-    activeCamera.eulerAngles = cameraPosition;
+    activeCamera.eulerAngles = cameraAngles;
   }
 
   void DrawExit () {

@@ -258,8 +258,8 @@ public class Praying : MonoBehaviour
         if (!prayingDone)
         {
             gebetAudioClip = AudioMixer.whisperVerse[4];
-            float siiting_active_time = gebetAudioClip.length + gebetPause * 2;
-            StartCoroutine(ChangeAnimationTo("SecondSittingBow", siiting_active_time));
+            float sitting_active_time = gebetAudioClip.length + gebetPause * 2;
+            StartCoroutine(ChangeAnimationTo("SecondSittingBow", sitting_active_time));
         }
         else if (friedensGruss)
         {

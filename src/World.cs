@@ -129,14 +129,14 @@ public class World : MonoBehaviour
     {
         // The player gets yaw only, and the camera gets yaw and pitch toward the Kaaba. player and
         // playerCamera must already be set by InstantiateController.
-        Quaternion qT = Quaternion.LookRotation(kaabaPosition - playerCamera.position);
+        Quaternion kaabaRotation = Quaternion.LookRotation(kaabaPosition - playerCamera.position);
         Vector3 pRotation = Vector3.zero; //player rotation y-axis
         Vector3 cRotation = Vector3.zero; //camera rotation x-axis
 
-        pRotation.y = qT.eulerAngles.y;
+        pRotation.y = kaabaRotation.eulerAngles.y;
 
-        cRotation.y = qT.eulerAngles.y;
-        cRotation.x = qT.eulerAngles.x;
+        cRotation.y = kaabaRotation.eulerAngles.y;
+        cRotation.x = kaabaRotation.eulerAngles.x;
 
 
         player.eulerAngles = pRotation;
