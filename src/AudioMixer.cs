@@ -287,7 +287,7 @@ public class AudioMixer : MonoBehaviour {
 			//Finds the height that the inside fade is happening in
 			float heightFade = World.platformHeights[3] - topFloorAudioStart;
 			//Player position fade (from lower floor to upper floor)
-			float playerPositionFade = (Mathf.Clamp (World.platformHeights [3] - World.player.transform.position.y, 0, heightFade)) / heightFade;
+			float playerPositionFade = (Mathf.Clamp (World.platformHeights [3] - World.player.position.y, 0, heightFade)) / heightFade;
 			//For each of the ambient objects before the inside ambient, fade the volume from the lower floor to the upper floor
 			for (int iAmbientObject = 0; iAmbientObject < 3; iAmbientObject++) {
 				// Example: halfway between topFloorAudioStart and the top platform gives

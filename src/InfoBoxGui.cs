@@ -112,7 +112,7 @@ public class InfoBoxGui : MonoBehaviour {
     // This mobile exit position is computed once; DrawExit recomputes it every frame on desktop
     // only.
     drawExitPosition = new Rect(guiWidth - (int)(textOffset*1.5f) - exitButtonSize, exitButtonSize/4 + textOffset, exitButtonSize, exitButtonSize);
-    textBoxWidth = textBoxWidth = (guiWidth - textOffset*3);
+    textBoxWidth = (guiWidth - textOffset*3);
     DefineLerpVariables();
 
     LoadInfoBoxTexts();
@@ -130,7 +130,7 @@ public class InfoBoxGui : MonoBehaviour {
 
     // Screen-space rect built from the final panel position, so touch scrolling assumes the panel
     // does not move on phones.
-    scrollTouchArea = new Rect((int)(textOffset*1.5f) + (int)guiPosition.x, (int)(titleHeight + (int)(textOffset*1.2f)) + (int)guiPosition.y,
+    scrollTouchArea = new Rect((int)(textOffset*1.5f) + (int)guiPosition.x, titleHeight + (int)(textOffset*1.2f) + (int)guiPosition.y,
                                   textBoxWidth, textBoxHeight);
     startClickPosition = 0;
     maxScroll = 0;
@@ -250,7 +250,7 @@ public class InfoBoxGui : MonoBehaviour {
 	void SizesConfiguration(){
     // Every size derives from guiWidth and guiHeight, so this must rerun whenever they change, as
     // it does each animation frame.
-    textOffset = (int)(guiWidth/20);
+    textOffset = guiWidth/20;
     boxTextSize = guiHeight/24;
     titleWidth = guiWidth;
     titleHeight = guiHeight/8;
@@ -316,7 +316,7 @@ public class InfoBoxGui : MonoBehaviour {
     guiStyle.alignment = alignment;
     guiStyle.fontStyle = FontStyle.Bold;
 
-    GUI.Box(new Rect(position), title, guiStyle);
+    GUI.Box(position, title, guiStyle);
   }
 
   void DrawTextBox(){
@@ -329,7 +329,7 @@ public class InfoBoxGui : MonoBehaviour {
     //carrega o texto a ser mostrado na infoBox
     TextAsset infoBoxTextAsset = infoBoxTexts[textIndex];
 
-    GUI.BeginGroup(new Rect((int)(textOffset*1.5f), (int)(titleHeight + (int)(textOffset*1.2f)), textBoxWidth , textBoxHeight));
+    GUI.BeginGroup(new Rect((int)(textOffset*1.5f), titleHeight + (int)(textOffset*1.2f), textBoxWidth , textBoxHeight));
       // The inner group is offset by scrollIndex, which is 0 or negative, so a negative value
       // shifts the text upward.
       GUI.BeginGroup(new Rect(0, scrollIndex, textBoxWidth , textBoxHeight - scrollIndex));
@@ -461,7 +461,7 @@ public class InfoBoxGui : MonoBehaviour {
   //corrige a posicao do player na presença da musafaCamera
   void CorrectPlayerRotation(){
     Transform activeCamera = Camera.main.transform;
-    Vector3 cameraAngles = activeCamera.transform.eulerAngles;
+    Vector3 cameraAngles = activeCamera.eulerAngles;
     Vector3 playerRotation = Vector3.zero;
 
     playerRotation.y = activeCamera.eulerAngles.y;

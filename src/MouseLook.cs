@@ -104,10 +104,10 @@ public class MouseLook : MonoBehaviour
   }
 
   void GetCameraLerpVariables(Button button){
-    Transform cameraTransform = (Camera.main).transform;
+    Transform cameraTransform = Camera.main.transform;
     MouseLook mouseLookObj = cameraTransform.GetComponent<MouseLook>();
     mouseLookObj.lookAtObject = LookAtObject(button);
-    mouseLookObj.cameraLerpStartRotation = cameraTransform.transform.rotation;
+    mouseLookObj.cameraLerpStartRotation = cameraTransform.rotation;
     mouseLookObj.infoBoxOpenenig = true;
     this.infoBoxOpenenig = true;
   }

@@ -619,7 +619,7 @@ public class MyJoystick : MonoBehaviour
         {
             // Scales the axis by half-size over the finger distance, e.g. axis 60, distance 100,
             // half-size 64 gives 38.4 and a pull-in of 64 - 38.4 ≈ 26.
-            value = axe * 1.0f / (joyStickRadius * 1f) * guiTouchOffset.x;
+            value = axe * 1.0f / joyStickRadius * guiTouchOffset.x;
 
             if (value > 0)
             {
@@ -662,8 +662,6 @@ public class MyJoystick : MonoBehaviour
     void JoyStickAlpha(int speed)
     {
         Color guiColor = gui.color;
-
-        guiColor = gui.color;
         // Alpha never rises above joyStickAlpha (0.5).
         guiColor.a = Mathf.Clamp(guiColor.a + Time.deltaTime * speed, 0, this.joyStickAlpha);
         gui.color = guiColor;
@@ -709,7 +707,7 @@ public class MyJoystick : MonoBehaviour
     {
         RaycastHit hit;
 
-        if (Physics.Raycast(ray, out hit, 500, (int)rayLayerMask))
+        if (Physics.Raycast(ray, out hit, 500, rayLayerMask))
         {
             if (hit.collider.tag == "button")
             {

@@ -49,7 +49,7 @@ public class Praying : MonoBehaviour
         if (!characterConfig.follower)
         {
             audioSource.maxDistance = 6;
-            AudioReverbZone reverbZone = gameObject.AddComponent<AudioReverbZone>() as AudioReverbZone;
+            AudioReverbZone reverbZone = gameObject.AddComponent<AudioReverbZone>();
             reverbZone.reverbPreset = AudioReverbPreset.ParkingLot;
             reverbZone.minDistance = 10;
             reverbZone.maxDistance = 15;
@@ -321,7 +321,7 @@ public class Praying : MonoBehaviour
     private void PlaySalam(int gebetIndex)
     {
         StartCoroutine(PlayAudio(AudioMixer.salam[gebetIndex], AudioMixer.staticGebetVolume, 0));    
-        PlayLipSyncWithIndex("salam", "salamIndex", AudioMixer.salam[gebetIndex], (gebetIndex));
+        PlayLipSyncWithIndex("salam", "salamIndex", AudioMixer.salam[gebetIndex], gebetIndex);
     }
 
     #endregion
@@ -339,7 +339,7 @@ public class Praying : MonoBehaviour
             int randomIndex = Random.Range(0, AudioMixer.aluAkbar.Length);
             StartCoroutine(PlayAudio(AudioMixer.aluAkbar[randomIndex], AudioMixer.staticGebetVolume, 0));
             // Passes the clip index as a 0..1 fraction, e.g. index 2 of 4 gives 0.5.
-            PlayLipSyncWithIndex("allahuakbar", "allahuakbarRandom", AudioMixer.aluAkbar[randomIndex], (randomIndex / ((float)AudioMixer.aluAkbar.Length)));
+            PlayLipSyncWithIndex("allahuakbar", "allahuakbarRandom", AudioMixer.aluAkbar[randomIndex], randomIndex / (float)AudioMixer.aluAkbar.Length);
         }
     }
 

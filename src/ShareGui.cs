@@ -59,7 +59,7 @@ public class ShareGui : MonoBehaviour
 		backgroundMargin = (Screen.width - backgroundWidth) / 2;
 		// The group starts at y = -backgroundHeight, so only the tab strip below the background is
 		// on screen.
-		shareGroup = new Rect((int) (Screen.width - backgroundWidth) / 2, 0f - (int) backgroundHeight, (int) backgroundWidth, (int) backgroundHeight + (int) lascheSize.y);
+		shareGroup = new Rect((Screen.width - backgroundWidth) / 2, -backgroundHeight, backgroundWidth, backgroundHeight + (int) lascheSize.y);
 		
 		
 		screenCapture = null;
@@ -89,7 +89,7 @@ public class ShareGui : MonoBehaviour
 
         // y is clamped between -backgroundHeight (hidden) and 0 (fully open). The sign of
         // animationSpeed decides whether the panel slides down or up.
-        shareGroup.y = Mathf.Clamp(shareGroup.y += Time.deltaTime * translateFactor, 0f - (int) backgroundHeight, 0f);
+        shareGroup.y = Mathf.Clamp(shareGroup.y += Time.deltaTime * translateFactor, -backgroundHeight, 0f);
 	}
 	
 	
@@ -100,17 +100,17 @@ public class ShareGui : MonoBehaviour
 		{
 			// While open, three invisible buttons cover everything below, left and right of the
 			// panel, so touching outside it closes it.
-			DrawButton(null, 0, (int) backgroundHeight, Screen.width, Screen.height - (int) backgroundHeight, 0);
-			DrawButton(null, 0, 0, (int) backgroundMargin, (int) backgroundHeight, 0);
-			DrawButton(null, Screen.width - (int) backgroundMargin, 0, (int) backgroundMargin, (int) backgroundHeight, 0);
+			DrawButton(null, 0, backgroundHeight, Screen.width, Screen.height - backgroundHeight, 0);
+			DrawButton(null, 0, 0, backgroundMargin, backgroundHeight, 0);
+			DrawButton(null, Screen.width - backgroundMargin, 0, backgroundMargin, backgroundHeight, 0);
 		}
 		GUI.BeginGroup(shareGroup);
 		if (shareGroup.y != -backgroundHeight)
 		{
-			DrawTexture(backGround, 0, 0, (int) shareGroup.width, (int) backgroundHeight);
-			DrawButton(twitterTex, (int) (iconSpacing), (int) (iconSpacing / 2), (int) (iconSize.x), (int) iconSize.y, 2);
-			DrawButton(faceBookTex, (int) (iconSpacing * 2) + (int) iconSize.x, (int) (iconSpacing / 2), (int) (iconSize.x), (int) iconSize.y, 3);
-			DrawButton(mailTex, (int) (iconSpacing * 3) + (int) (iconSize.x * 2), (int) (iconSpacing / 2), (int) (iconSize.x), (int) iconSize.y, 4);
+			DrawTexture(backGround, 0, 0, (int) shareGroup.width, backgroundHeight);
+			DrawButton(twitterTex, iconSpacing, iconSpacing / 2, (int) (iconSize.x), (int) iconSize.y, 2);
+			DrawButton(faceBookTex, iconSpacing * 2 + (int) iconSize.x, iconSpacing / 2, (int) (iconSize.x), (int) iconSize.y, 3);
+			DrawButton(mailTex, iconSpacing * 3 + (int) (iconSize.x * 2), iconSpacing / 2, (int) (iconSize.x), (int) iconSize.y, 4);
 		}
 		DrawButton(lasche, (int) (shareGroup.width / 2.0f) - (int) (lascheSize.x / 2.0f), (int)(shareGroup.height - (int) lascheSize.y), (int) (lascheSize.x), (int) lascheSize.y, 1);
 		
@@ -238,7 +238,7 @@ public class ShareGui : MonoBehaviour
 		{
 			guiCached = true;
 			shareGuiActive = false;
-			shareGroup.y = - (int) backgroundHeight;
+			shareGroup.y = -backgroundHeight;
 		}
 	}
 	

@@ -28,7 +28,7 @@ public class Sitting_Group : MonoBehaviour
 		int randomPose = pose;
 		if (this.randomPose)
 		{
-			randomPose = (int) (Random.Range(1, 5));
+			randomPose = Random.Range(1, 5);
 			pose = randomPose;
 		}
 		return randomPose;

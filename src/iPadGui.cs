@@ -23,7 +23,7 @@ public class iPadGui : MonoBehaviour
 		iPadSize = Screen.width / 3;
         // Centred horizontally at two-thirds of screen height. For example, 1024x768 gives 341 px
         // at (342, 342).
-        iPadPosition = new Rect(Screen.width / 2 - (int) iPadSize / 2, Screen.height / 1.5f - (int) iPadSize / 2, (int) iPadSize, (int) iPadSize);
+        iPadPosition = new Rect(Screen.width / 2 - iPadSize / 2, Screen.height / 1.5f - iPadSize / 2, iPadSize, iPadSize);
 		
 		onGuiColor = Color.white;
 		onGuiColor.a = 0f;

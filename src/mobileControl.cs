@@ -213,8 +213,7 @@ public class mobileControl : MonoBehaviour
 		
 		// Gives a rough speed from the distance moved this frame: moving 0.1 in x and 0.2 in z
 		// gives 4.5.
-		float movedSpeed = (xAxisDiff + zAxisDiff) * 15;
-		actualSpeed = movedSpeed;
+		actualSpeed = (xAxisDiff + zAxisDiff) * 15;
 		CheckFront();
 	}
 
@@ -285,9 +284,7 @@ public class mobileControl : MonoBehaviour
 	void LerpRotation (){
 		playerOrientation = Quaternion.Lerp(playerOrientation, Quaternion.LookRotation(hitPosition - startPosition), Time.deltaTime * 7);
 				
-		Quaternion thisTransformRotation = thisTransform.rotation;
-		thisTransformRotation = playerOrientation;
-		thisTransform.eulerAngles = thisTransformRotation.eulerAngles;
+		thisTransform.eulerAngles = playerOrientation.eulerAngles;
 		
 		cameraPivot.eulerAngles = playerOrientation.eulerAngles;
 	}

@@ -10,7 +10,7 @@ namespace myClasses
 			{
 				// Fills the slots with resources named clipName_0 up to clipName_(Length−1).
 				// Missing resources leave null.
-				clipCollection[i] = Resources.Load(clipPath + "" + clipName + "_" + i) as AudioClip;
+				clipCollection[i] = Resources.Load(clipPath + clipName + "_" + i) as AudioClip;
 			}
 		}
 		
@@ -18,7 +18,7 @@ namespace myClasses
 		{
 			for (int i=0; i < textureCollection.Length; ++i)
 			{
-				textureCollection[i] = Resources.Load(texturePath + "" + textureName + "_" + i) as Texture2D;
+				textureCollection[i] = Resources.Load(texturePath + textureName + "_" + i) as Texture2D;
 			}		
 		}
 	}

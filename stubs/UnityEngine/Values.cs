@@ -39,9 +39,6 @@ namespace UnityEngine {
 			this.height = height;
 		}
 
-		public Rect(Rect source) : this(source.x, source.y, source.width, source.height) {
-		}
-
 		public float xMin {
 			get { return x; }
 		}
