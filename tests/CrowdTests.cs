@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 11 to 16: crowd groups, looks, walking, praying and sitting figures, visibility and shadows.
+/// Crowd groups, looks, walking, praying and sitting figures, visibility and shadows.
 /// </summary>
 public class CrowdTests : Play {
 

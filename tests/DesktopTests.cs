@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 9 and 5 on the desktop player: walking, mouse look, Alt and click, and the info panel.
+/// The desktop player: walking, mouse look, Alt and click, and the info panel.
 /// </summary>
 public class DesktopTests : Play {
 

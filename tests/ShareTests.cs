@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 10: the share panel. On the 1024 x 768 screen the tab is at 512 743 while hidden; open, the
+/// The share panel. On the 1024 x 768 screen the tab is at 512 743 while hidden; open, the
 /// Twitter, Facebook and mail icons are at 288, 512 and 736, 733.
 /// </summary>
 public class ShareTests : Play {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2, 3, 17 and 18: world start, intro, ambient sound, moon and walk bob.
+/// World start, intro, ambient sound, moon and walk bob.
 /// </summary>
 public class StartTests : Play {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4 to 8 on the phone: kiosks, the info panel, the sticks, tilt and the iPad overlay.
+/// The phone: kiosks, the info panel, the sticks, tilt and the iPad overlay.
 /// </summary>
 public class TouchTests : Play {
 
