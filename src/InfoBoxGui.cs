@@ -269,8 +269,7 @@ public class InfoBoxGui : MonoBehaviour {
     // y flipped because GUI coordinates grow downward.
     direction = GuiSpawnDirection;
 
-    Vector3 spawnPoint = Camera.main.WorldToScreenPoint(button.position);
-    infoBoxSpawnPosition = spawnPoint;
+    infoBoxSpawnPosition = Camera.main.WorldToScreenPoint(button.position);
     infoBoxSpawnPosition.y = Screen.height - infoBoxSpawnPosition.y;
 
     clickedButton = button;
